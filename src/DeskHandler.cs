@@ -179,6 +179,7 @@ namespace SoftDesk
 
             foreach (DeskHandlerHelper DHH in this.myAvailableDesks.Values)
             {
+                this.SaveDesk(DHH.Form);
                 AvailableDesks.Add(DHH);
             }
 

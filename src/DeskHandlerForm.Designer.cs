@@ -73,16 +73,42 @@ namespace SoftDesk
             myDeskHandler.CopyDesk();
         }
 
+        /// <summary>
+        /// die zuletzt geöffnete oder gespeicherte Datei
+        /// </summary>
+        private string myFileName = null;
+
+        private static void PrepareDialog(FileDialog dialog, string title)
+        {
+            dialog.Filter = "Softdesk files (*.softdesks)|*.softdesks";
+            dialog.FilterIndex = 1;
+            dialog.Title = title;
+            dialog.DefaultExt = ".softdesks";
+        }
+
         public virtual void tSB_open_Click(object sender, System.EventArgs e)
         {
+            PrepareDialog(oFD, "open desks");
+            if (oFD.ShowDialog() == DialogResult.OK && myDeskHandler.LoadAvailableDesks(oFD.FileName) == 1)
+                myFileName = oFD.FileName;
         }
 
         public virtual  void tSB_save_Click(object sender, System.EventArgs e)
         {
+            if (myFileName == null)
+                tSB_saveas_Click(sender, e);
+            else
+                myDeskHandler.SaveAllDesks(myFileName);
         }
 
         public virtual  void tSB_saveas_Click(object sender, System.EventArgs e)
         {
+            PrepareDialog(sFD, "save desks");
+            if (sFD.ShowDialog() == DialogResult.OK)
+            {
+                myDeskHandler.SaveAllDesks(sFD.FileName);
+                myFileName = sFD.FileName;
+            }
         }
 
         public virtual void tSBConnectionForm_Click(object sender, System.EventArgs e)

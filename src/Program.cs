@@ -17,6 +17,10 @@ namespace SoftDesk
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // Starting with DeskHandlerForm runs the desk as a standalone application.
+            ContextManager.Mode = ESoftDeskMode.Standalone;
+            PluginHandler pluginHandler = new PluginHandler();
+            foreach (Type type in typeof(Program).Assembly.GetTypes())
+                pluginHandler.scanNewType(type);
             Application.Run(new DeskHandlerForm());
         }
     }

@@ -22,7 +22,7 @@ namespace SoftDesk.Tests
         {
             ContextManager.Mode = ESoftDeskMode.Standalone;
             PluginHandler pluginHandler = new PluginHandler();
-            foreach (Type type in typeof(DeskHandler).Assembly.GetTypes())
+            foreach (Type type in typeof(Fader).Assembly.GetTypes())
                 pluginHandler.scanNewType(type);
             new DeskHandlerForm().Show();
         });
@@ -110,6 +110,11 @@ namespace SoftDesk.Tests
             for (int i = 0; i < faders; i++)
                 menu.Items.OfType<ToolStripButton>().Single(b => b.Text == "Fader").PerformClick();
             return desk;
+        }
+
+        public static Fader[] Faders(SoftDeskForm desk)
+        {
+            return Panel(desk).Controls.OfType<Fader>().ToArray();
         }
 
         public static string[] Names()

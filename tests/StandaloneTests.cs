@@ -19,5 +19,83 @@ namespace SoftDesk.Tests
                 Assert.True(window.Controls.Find("tS_AvailableForms", true)[0].Visible);
             });
         }
+
+        [Fact]
+        public void SavedDesksLoadBackWithTheirNamesAndFaders()
+        {
+            Mode.Standalone.Run(() =>
+            {
+                Desks.Clear();
+                Desks.Add("Front", 1);
+                Desks.Add("Back", 2).Designmode = false;
+                string path = Desks.TempPath();
+                ContextManager.DeskHandler.SaveAllDesks(path);
+                Desks.Clear();
+
+                Assert.Equal(1, ContextManager.DeskHandler.LoadAvailableDesks(path));
+                Assert.Equal(new[] { "Front", "Back" }, Desks.Names());
+                Assert.Equal(new[] { 1, 2 }, new[] { 0, 1 }.Select(row => Desks.Faders(Desks.Form(row)).Length));
+                ContextManager.DeskHandler.LoadDesk(new DataGridViewCellMouseEventArgs(0, 1, 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)));
+                Assert.True(Desks.Form(1).Visible);
+            });
+        }
+
+        [Fact]
+        public void MissingOrEmptyFileLoadsNoDeskAndAForeignFileFails()
+        {
+            Mode.Standalone.Run(() =>
+            {
+                Desks.Clear();
+                string path = Desks.TempPath();
+                Assert.Equal(1, ContextManager.DeskHandler.LoadAvailableDesks(path));
+                File.WriteAllBytes(path, new byte[0]);
+                Assert.Equal(1, ContextManager.DeskHandler.LoadAvailableDesks(path));
+                Assert.Empty(Desks.Names());
+                File.WriteAllText(path, "not a desk list");
+                Assert.Equal(0, ContextManager.DeskHandler.LoadAvailableDesks(path));
+            });
+        }
+
+        [Fact]
+        public void ExportedDeskImportsAsTheSameDesk()
+        {
+            Mode.Standalone.Run(() =>
+            {
+                Desks.Clear();
+                SoftDeskForm desk = Desks.Add("Stage", 2);
+                Desks.Faders(desk)[1].VisibleName = "Spot";
+                string path = Desks.TempPath();
+                ContextManager.DeskHandler.SaveToBinaryFile(path, desk.Save());
+
+                SoftDeskForm imported = new SoftDeskForm("imported");
+                imported.Restore(ContextManager.DeskHandler.ReadBinaryFile(path));
+                Assert.Equal("Stage", imported.Text);
+                Assert.Equal(Desks.Faders(desk).Select(f => f.Name + f.VisibleName + f.Bounds),
+                             Desks.Faders(imported).Select(f => f.Name + f.VisibleName + f.Bounds));
+            });
+        }
+
+        [Fact]
+        public void CopiedDeskIsListedEditedAndDeleted()
+        {
+            Mode.Standalone.Run(() =>
+            {
+                Desks.Clear();
+                Desks.Add("Main", 1).Designmode = false;
+                Desks.Select(0);
+                ContextManager.DeskHandler.CopyDesk();
+                Assert.Equal(new[] { "Main", "Main" }, Desks.Names());
+                Assert.Single(Desks.Faders(Desks.Form(1)));
+
+                Desks.Select(1);
+                ContextManager.DeskHandler.EditDesk(true);
+                Assert.Equal(true, Desks.List.Rows[1].Cells[1].Value);
+                ContextManager.DeskHandler.EditDesk(false);
+                Assert.Equal(false, Desks.List.Rows[1].Cells[1].Value);
+
+                ContextManager.DeskHandler.DeleteDesk();
+                Assert.Equal(new[] { "Main" }, Desks.Names());
+            });
+        }
     }
 }
