@@ -245,6 +245,7 @@ namespace SoftDesk
                 newDeskHandlerHelper.Form.Restore((ArrayList)this.myAvailableDesks[selectedDesk].Data.Clone());
 
                 newDeskHandlerHelper.Form.DesignmodeChanged += Desk_DesignmodeChanged;
+                newDeskHandlerHelper.Form.TextChanged += Form_TextChanged;
                 this.UpdateAvailableDesksTable();
                 
             }
@@ -338,6 +339,8 @@ namespace SoftDesk
 
                     newHelper.Form = new SoftDeskForm(GUID);
                     newHelper.Form.Restore(Data);
+                    newHelper.Form.DesignmodeChanged += Desk_DesignmodeChanged;
+                    newHelper.Form.TextChanged += Form_TextChanged;
 
                     myAvailableDesks.Add(GUID, newHelper);
                 }

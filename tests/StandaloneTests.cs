@@ -87,6 +87,8 @@ namespace SoftDesk.Tests
                 Assert.Equal(new[] { "Main", "Main" }, Desks.Names());
                 Assert.Single(Desks.Faders(Desks.Form(1)));
 
+                Desks.Panel(Desks.Form(1)).Text = "Copy";
+                Assert.Equal(new[] { "Main", "Copy" }, Desks.Names());
                 Desks.Select(1);
                 ContextManager.DeskHandler.EditDesk(true);
                 Assert.Equal(true, Desks.List.Rows[1].Cells[1].Value);
