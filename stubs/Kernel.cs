@@ -103,12 +103,10 @@ namespace org.dmxc.lumos.Kernel.Resource
     public class LumosResourceMetadata
     {
         public readonly string Name;
-        public readonly ELumosResourceType Type;
 
         public LumosResourceMetadata(string name, ELumosResourceType type)
         {
             Name = name;
-            Type = type;
         }
     }
 
