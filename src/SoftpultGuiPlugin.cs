@@ -8,7 +8,7 @@ namespace SoftDesk {
   public class SoftpultGuiPlugin : GuiPluginBase {
     private static readonly ILumosLog log = LumosLogger.getInstance(typeof (SoftpultGuiPlugin));
 
-    private DeskHandlerForm myDeskHandlerForm = new DeskHandlerForm();
+    private DeskHandlerForm myDeskHandlerForm;
     private readonly PluginHandler myPluginHandler = new PluginHandler();
 
     /// <summary>
@@ -17,6 +17,7 @@ namespace SoftDesk {
     /// </summary>
     public SoftpultGuiPlugin() : base("{F3A258BD-D5B0-42cd-A484-9A4927005E38}", "Softdesk Plugin") {
       ContextManager.Mode = ESoftDeskMode.LumosPlugin;
+      myDeskHandlerForm = new DeskHandlerForm();
     }
 
     private bool FormVisible {
