@@ -59,6 +59,7 @@ namespace SoftDesk
             //Load Available Desks
             ArrayList myAvailableDesksArrayList = null;
             BinaryFormatter myBinaryFormatter = new BinaryFormatter();
+            myBinaryFormatter.Binder = new DeskFileBinder();
 
             myAvailableDesks.Clear();
 
@@ -400,6 +401,7 @@ namespace SoftDesk
         {
             //Open desks from specified file
             BinaryFormatter myBinaryFormatter = new BinaryFormatter();
+            myBinaryFormatter.Binder = new DeskFileBinder();
 
             if (File.Exists(Path))
             {

@@ -126,7 +126,7 @@ namespace LiveForm
             for (int i = 1; i < data.Count; i++)
             {
                 LiveFormControlData entry = (LiveFormControlData)data[i];
-                Control control = (Control)Activator.CreateInstance(Type.GetType(entry.Type, true));
+                Control control = (Control)Activator.CreateInstance(myRegisteredControls.Find(t => t.AssemblyQualifiedName == entry.Type));
                 control.Name = entry.Name;
                 control.Bounds = entry.Bounds;
                 ((ILiveFormControl)control).VisibleName = entry.VisibleName;

@@ -1,6 +1,8 @@
+using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Xunit;
 
@@ -72,6 +74,9 @@ namespace SoftDesk.Tests
                 Assert.Equal("Stage", imported.Text);
                 Assert.Equal(Desks.Faders(desk).Select(f => f.Name + f.VisibleName + f.Bounds),
                              Desks.Faders(imported).Select(f => f.Name + f.VisibleName + f.Bounds));
+
+                ContextManager.DeskHandler.SaveToBinaryFile(path, new ArrayList { "Stage", new Version(1, 0) });
+                Assert.Throws<SerializationException>(() => ContextManager.DeskHandler.ReadBinaryFile(path));
             });
         }
 
