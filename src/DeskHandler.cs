@@ -61,8 +61,6 @@ namespace SoftDesk
             BinaryFormatter myBinaryFormatter = new BinaryFormatter();
             myBinaryFormatter.Binder = new DeskFileBinder();
 
-            myAvailableDesks.Clear();
-
             if (ContextManager.Mode == ESoftDeskMode.Standalone)
             {
                 if (File.Exists(Path))
@@ -77,6 +75,7 @@ namespace SoftDesk
                         }
                         catch (Exception)
                         {
+                            myFileStream.Close();
                             return 0; //Error somehow
                         }
                     }
@@ -99,6 +98,8 @@ namespace SoftDesk
                 }
             }
 
+            myAvailableDesks.Clear();
+
             if (myAvailableDesksArrayList != null)
             {
                 //Add loaded Desks to WindowManager
@@ -112,8 +113,8 @@ namespace SoftDesk
                     Form.DesignmodeChanged +=  Desk_DesignmodeChanged;
                     Form.TextChanged += Form_TextChanged;
                 }
-                this.UpdateAvailableDesksTable();
             }
+            this.UpdateAvailableDesksTable();
             myDesksSaved = true;
             return 1;
         }

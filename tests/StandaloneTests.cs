@@ -43,18 +43,20 @@ namespace SoftDesk.Tests
         }
 
         [Fact]
-        public void MissingOrEmptyFileLoadsNoDeskAndAForeignFileFails()
+        public void MissingOrEmptyFileLoadsNoDeskAndAForeignFileFailsKeepingTheDesks()
         {
             Mode.Standalone.Run(() =>
             {
                 Desks.Clear();
                 string path = Desks.TempPath();
                 Assert.Equal(1, ContextManager.DeskHandler.LoadAvailableDesks(path));
+                Desks.Add("Kept", 1);
+                File.WriteAllText(path, "not a desk list");
+                Assert.Equal(0, ContextManager.DeskHandler.LoadAvailableDesks(path));
+                Assert.Single(Desks.Faders(Desks.Form(0)));
                 File.WriteAllBytes(path, new byte[0]);
                 Assert.Equal(1, ContextManager.DeskHandler.LoadAvailableDesks(path));
                 Assert.Empty(Desks.Names());
-                File.WriteAllText(path, "not a desk list");
-                Assert.Equal(0, ContextManager.DeskHandler.LoadAvailableDesks(path));
             });
         }
 
