@@ -138,7 +138,7 @@ namespace SoftDesk
             {
                 if (this.myAvailableDesks.ContainsKey((string) DGVRow.Tag))
                 {
-                    DGVRow.Cells[0].Value = ((Form)this.myAvailableDesks[(string) DGVRow.Tag].Form).Text;
+                    DGVRow.Cells[0].Value = this.myAvailableDesks[(string) DGVRow.Tag].Form.Text;
                     DGVRow.Cells[1].Value = this.myAvailableDesks[(string) DGVRow.Tag].Form.Designmode;
 
                     CurrentTabs.Add((string) DGVRow.Tag);
@@ -314,7 +314,7 @@ namespace SoftDesk
  
             foreach (DataGridViewRow DGVRow in ContextManager.DeskHandlerForm.dGV_AvailableDesks.Rows)
             {
-                if ((string)DGVRow.Tag == form.GUID) DGVRow.Cells[0].Value = ((Form)form).Text;
+                if ((string)DGVRow.Tag == form.GUID) DGVRow.Cells[0].Value = form.Text;
             }
 
             this.myDesksSaved = false;

@@ -13,7 +13,7 @@ namespace SoftDesk
     /// </summary>
     class SoftDeskInputLayer : AbstractGUIInputLayer
     {
-        readonly List<IInputChannel> channels = new System.Collections.Generic.List<org.dmxc.lumos.Kernel.Input.IInputChannel>();
+        readonly List<IInputChannel> channels = new List<IInputChannel>();
 
         #region ctor
 
