@@ -38,7 +38,7 @@ namespace SoftDesk
                 tS_AvailableForms.Visible = false;
         }
 
-        private void tSB_OpenDesk_Click(object sender, System.EventArgs e)
+        private void tSB_AddDesk_Click(object sender, System.EventArgs e)
         {
             myDeskHandler.AddDesk();
         }
@@ -129,7 +129,7 @@ namespace SoftDesk
 
         private System.Windows.Forms.ToolStripContainer toolStripContainer1;
         private System.Windows.Forms.ToolStrip tS_AvailableFormsEdit;
-        private System.Windows.Forms.ToolStripButton tSB_OpenDesk;
+        private System.Windows.Forms.ToolStripButton tSB_AddDesk;
         private System.Windows.Forms.ToolStripButton tSB_delete;
         private System.Windows.Forms.ToolStripButton tSB_import;
         private System.Windows.Forms.ToolStripButton tSB_export;
@@ -175,7 +175,7 @@ namespace SoftDesk
           this.Desk = new System.Windows.Forms.DataGridViewTextBoxColumn();
           this.Designmode = new System.Windows.Forms.DataGridViewCheckBoxColumn();
           this.tS_AvailableFormsEdit = new System.Windows.Forms.ToolStrip();
-          this.tSB_OpenDesk = new System.Windows.Forms.ToolStripButton();
+          this.tSB_AddDesk = new System.Windows.Forms.ToolStripButton();
           this.tSB_copy = new System.Windows.Forms.ToolStripButton();
           this.tSB_edit = new System.Windows.Forms.ToolStripButton();
           this.tSB_delete = new System.Windows.Forms.ToolStripButton();
@@ -265,7 +265,7 @@ namespace SoftDesk
           this.tS_AvailableFormsEdit.Dock = System.Windows.Forms.DockStyle.None;
           this.tS_AvailableFormsEdit.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
           this.tS_AvailableFormsEdit.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tSB_OpenDesk,
+            this.tSB_AddDesk,
             this.tSB_copy,
             this.tSB_edit,
             this.tSB_delete,
@@ -276,16 +276,16 @@ namespace SoftDesk
           this.tS_AvailableFormsEdit.Size = new System.Drawing.Size(32, 159);
           this.tS_AvailableFormsEdit.TabIndex = 0;
           // 
-          // tSB_OpenDesk
+          // tSB_AddDesk
           // 
-          this.tSB_OpenDesk.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-          this.tSB_OpenDesk.Image = global::SoftDesk.Properties.Resources.add2;
-          this.tSB_OpenDesk.ImageTransparentColor = System.Drawing.Color.Magenta;
-          this.tSB_OpenDesk.Name = "tSB_OpenDesk";
-          this.tSB_OpenDesk.Size = new System.Drawing.Size(30, 20);
-          this.tSB_OpenDesk.Text = "add";
-          this.tSB_OpenDesk.ToolTipText = "add";
-          this.tSB_OpenDesk.Click += new System.EventHandler(this.tSB_OpenDesk_Click);
+          this.tSB_AddDesk.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+          this.tSB_AddDesk.Image = global::SoftDesk.Properties.Resources.add2;
+          this.tSB_AddDesk.ImageTransparentColor = System.Drawing.Color.Magenta;
+          this.tSB_AddDesk.Name = "tSB_AddDesk";
+          this.tSB_AddDesk.Size = new System.Drawing.Size(30, 20);
+          this.tSB_AddDesk.Text = "add";
+          this.tSB_AddDesk.ToolTipText = "add";
+          this.tSB_AddDesk.Click += new System.EventHandler(this.tSB_AddDesk_Click);
           // 
           // tSB_copy
           // 
